@@ -14,18 +14,18 @@ public class GameEndAminations : MonoBehaviour
     public GameObject PlayerChild;
 
     /// <summary>
-    /// Needs a BikeCamera with a target on this object and PlayerChild assigned, or Start throws.
+    /// Needs an RCC_Camera with a playerCar on this object and PlayerChild assigned, or Start throws.
     /// </summary>
     void Start() 
     {
         //Grab player
-        Player = GetComponent<BikeCamera>().target.gameObject;
+        Player = GetComponent<RCC_Camera>().playerCar.gameObject;
         //parent the empty scriptholder ("child") to the player
         PlayerChild.transform.parent = Player.transform;
         Player.transform.position = Player.transform.position;
         Player.transform.rotation = Player.transform.rotation;
         //turn off the camera script, so that the camera does not move
-        GetComponent<BikeCamera>().enabled = false;
+        GetComponent<RCC_Camera>().enabled = false;
         //parents this script's holder to the child, so that it has the rotation of the empty object,and just can easily turn like that
         transform.parent = PlayerChild.transform;
         // The field is replaced by the spawned copy, so Update moves that copy and not the prefab.
