@@ -35,6 +35,8 @@ public class PointsController : MonoBehaviour {
       print(TotalNo + "  " + pointNo);
 		Points[selectedPoint].SetActive(true);
 	    ArrowControl.ObjectToFollow = Points[selectedPoint].gameObject;
+      lastGameObject = selectedPoint;
+      StartCoroutine(LevelStartCouroutine());
 	}
 
    IEnumerator LevelStartCouroutine() {
