@@ -59,8 +59,9 @@ public class PassengerPick : MonoBehaviour {
 
 	void OnCollisionEnter (Collision other) {
 		
-		// Contact hides the passenger only while ispicked is true.
-		if (other.gameObject.tag == "Player" && ispicked) {
+		// Contact hides the passenger only while ispicked is true and it is not walking to the taxi:
+		// hiding it then would stop waitToMove and leave the black screen up.
+		if (other.gameObject.tag == "Player" && ispicked && !isMoveToWard) {
 		gameObject.SetActive(false);
 		}
 	}

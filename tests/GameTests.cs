@@ -135,6 +135,8 @@ public class GameTests {
 		Assert.True(level.pickScreen.activeSelf);
 		Assert.Equal("WalkFront", passenger.GetComponent<Animation>().playing);
 		Assert.True((level.taxi.transform.position - passenger.position).magnitude < toTaxi - 0.5f);
+		// The walk ends at the taxi: contact must not leave the black screen up.
+		passenger.gameObject.SendMessage("OnCollisionEnter", new Collision { gameObject = level.taxi });
 		LevelScene.Run(1.1f);
 		Assert.False(passenger.gameObject.activeSelf || level.pickScreen.activeSelf);
 
