@@ -32,7 +32,7 @@ public class GameEndAminations : MonoBehaviour
         if (ParticleEffect != null)
         {
             //Instantiate the particles on the ground, so that they can be on-top,no take dmg,and the effect looks cool
-            ParticleEffect = Instantiate(ParticleEffect, Player.transform.position, Quaternion.identity) as GameObject;
+            ParticleEffect = Instantiate(ParticleEffect, Player.transform.position, Quaternion.identity);
 
         }
 

@@ -19,7 +19,7 @@ public class PassengerPick : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		// Replaces any inspector value and needs an object tagged Player.
-		Player = GameObject.FindGameObjectWithTag("Player").gameObject;
+		Player = GameObject.FindGameObjectWithTag("Player");
 		transform.GetComponent<Animation>().Play("Idle");
 		transform.position = StartPos.position;
 	}

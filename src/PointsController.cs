@@ -34,7 +34,7 @@ public class PointsController : MonoBehaviour {
       selectedPoint = UnityEngine.Random.Range (0, Points.Length);
       print(TotalNo + "  " + pointNo);
 		Points[selectedPoint].SetActive(true);
-	    ArrowControl.ObjectToFollow = Points[selectedPoint].gameObject;
+	    ArrowControl.ObjectToFollow = Points[selectedPoint];
       lastGameObject = selectedPoint;
       StartCoroutine(LevelStartCouroutine());
 	}
@@ -64,7 +64,7 @@ public class PointsController : MonoBehaviour {
 					selectedPoint = (selectedPoint+1) % Points.Length;
 				}
 				Points[selectedPoint].SetActive(true);
-				ArrowControl.ObjectToFollow = Points[selectedPoint].gameObject;
+				ArrowControl.ObjectToFollow = Points[selectedPoint];
 				lastGameObject = selectedPoint;
 				print (pointNo + "Point");
 			} else {
