@@ -22,8 +22,6 @@ public class GameEndAminations : MonoBehaviour
         Player = GetComponent<RCC_Camera>().playerCar.gameObject;
         //parent the empty scriptholder ("child") to the player
         PlayerChild.transform.parent = Player.transform;
-        Player.transform.position = Player.transform.position;
-        Player.transform.rotation = Player.transform.rotation;
         //turn off the camera script, so that the camera does not move
         GetComponent<RCC_Camera>().enabled = false;
         //parents this script's holder to the child, so that it has the rotation of the empty object,and just can easily turn like that
