@@ -11,7 +11,7 @@ public class PointsController : MonoBehaviour {
 	public static bool IsNext;
 	int pointNo, selectedPoint;
 
-	int TotalNo, lastGameObject;
+	int TotalNo, lastSelectedPoint;
 
 	public Text levelText;
 	public Text DetailText;
@@ -35,7 +35,7 @@ public class PointsController : MonoBehaviour {
       print(TotalNo + "  " + pointNo);
 		Points[selectedPoint].SetActive(true);
 	    ArrowControl.ObjectToFollow = Points[selectedPoint];
-      lastGameObject = selectedPoint;
+      lastSelectedPoint = selectedPoint;
       StartCoroutine(LevelStartCouroutine());
 	}
 
@@ -60,12 +60,12 @@ public class PointsController : MonoBehaviour {
 				print(TotalNo + "  " + pointNo);
 				// Steps to the next index, wrapping, so the same point is not picked twice in a
 				// row.
-				if (lastGameObject == selectedPoint) {
+				if (lastSelectedPoint == selectedPoint) {
 					selectedPoint = (selectedPoint+1) % Points.Length;
 				}
 				Points[selectedPoint].SetActive(true);
 				ArrowControl.ObjectToFollow = Points[selectedPoint];
-				lastGameObject = selectedPoint;
+				lastSelectedPoint = selectedPoint;
 				print (pointNo + "Point");
 			} else {
             print("levelSelector");
