@@ -12,7 +12,7 @@ public class PassengerPick : MonoBehaviour {
 
 	public GameObject BlackScreen;
 	public Transform StartPos;
-	bool ispicked = true;
+	bool isWaiting = true;
 	float speed = 1;
 	bool isMoveToWard;
 	Quaternion rotation;
@@ -26,8 +26,8 @@ public class PassengerPick : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		// ispicked starts true, so the passenger turns toward the player from the first frame.
-		if (ispicked) {
+		// isWaiting starts true, so the passenger turns toward the player from the first frame.
+		if (isWaiting) {
 			
 
 			rotation = Quaternion.LookRotation(Player.transform.position - transform.position);
@@ -37,7 +37,7 @@ public class PassengerPick : MonoBehaviour {
 			StartCoroutine(waitToMove());
 			IsPlaced = false;
 			isMoveToWard = true;
-			ispicked = true;
+			isWaiting = true;
 		}
 		if (isMoveToWard) {
 			transform.GetComponent<Animation>().Play("WalkFront");
@@ -51,7 +51,7 @@ public class PassengerPick : MonoBehaviour {
 		BlackScreen.SetActive(true);
 		yield return new WaitForSeconds(2);
 		isMoveToWard = false;
-		ispicked = false;
+		isWaiting = false;
 		BlackScreen.SetActive(false);
 		// Hiding this object also stops its coroutines, so this must stay the last step.
 		gameObject.SetActive(false);
@@ -59,9 +59,9 @@ public class PassengerPick : MonoBehaviour {
 
 	void OnCollisionEnter (Collision other) {
 		
-		// Contact hides the passenger only while ispicked is true and it is not walking to the taxi:
+		// Contact hides the passenger only while isWaiting is true and it is not walking to the taxi:
 		// hiding it then would stop waitToMove and leave the black screen up.
-		if (other.gameObject.tag == "Player" && ispicked && !isMoveToWard) {
+		if (other.gameObject.tag == "Player" && isWaiting && !isMoveToWard) {
 		gameObject.SetActive(false);
 		}
 	}
